@@ -32,8 +32,7 @@ namespace MT4Q2
                     foreach (string f in fs)
                     {
                         // Only the bare file name is passed on, not the full path.
-                        string fff = Path.GetFileName(f);
-                        fileEventDelegate(fff);
+                        fileEventDelegate(Path.GetFileName(f));
                     }
                 }
                 string[] src = Directory.GetDirectories(path);
