@@ -35,8 +35,8 @@ namespace MT4Q2
                         fileEventDelegate(Path.GetFileName(f));
                     }
                 }
-                string[] src = Directory.GetDirectories(path);
-                foreach (string s in src)
+                string[] dirs = Directory.GetDirectories(path);
+                foreach (string s in dirs)
                 {
                     Search(s, fileToFind);
                 }
